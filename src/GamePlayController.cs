@@ -121,6 +121,8 @@ public class GamePlayController : MonoBehaviour {
 		blacky.CrossFadeAlpha (0, 0.01f, true);
 
 		isPause = false;
+		// isOver is static, so a level played after a finished one starts with it set back.
+		isOver = false;
 
 		// Fading with ignoreTimeScale set to true lets the hit text fade even while the game is
 		// paused.
@@ -130,7 +132,7 @@ public class GamePlayController : MonoBehaviour {
 		// Level 0 selects the first mission-complete message.
 		level = PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") +"_Level") - 1;
 		IntegrationManager.Instance.UpdateAnalytics("Game Play Screen");
-		IntegrationManager.Instance.UpdateAnalytics("LevelStatus", "Game Play", "Level_0" + level + 1, 1);
+		IntegrationManager.Instance.UpdateAnalytics("LevelStatus", "Game Play", "Level_0" + (level + 1), 1);
 		total_target = PlayerPrefs.GetInt("GP" + PlayerPrefs.GetString ("GPTarget"));
 		PlayerPrefs.SetInt("LevelBonus" , 0);
 		IntegrationManager.Instance.HideBanner ();
@@ -222,12 +224,12 @@ public class GamePlayController : MonoBehaviour {
 		myBonus += bonus;
 		scoreTxt.text = myScore.ToString ();
 		PlayerPrefs.SetInt ("PlayerGameScore", myScore);
-		PlayerPrefs.SetInt ("LevelBonus", myScore);
+		PlayerPrefs.SetInt ("LevelBonus", myBonus);
 	}
 
 	public IEnumerator OnGameOver(){
 		print ("OnGameOver");
-		IntegrationManager.Instance.UpdateAnalytics("LevelStatus", "Game Over", "Level_0" + level + 1, 1);
+		IntegrationManager.Instance.UpdateAnalytics("LevelStatus", "Game Over", "Level_0" + (level + 1), 1);
 		PlayerPrefs.SetString ("GameStatus", "GameOver");
 		// isOver is static and is shared by every instance. Update stops the countdown once it is
 		// set.
@@ -281,7 +283,7 @@ public class GamePlayController : MonoBehaviour {
 
 	IEnumerator OnGameUp(){
 		isOver = true;
-		IntegrationManager.Instance.UpdateAnalytics ("LevelStatus", "Complete", "Level_0" + level + 1, 1);
+		IntegrationManager.Instance.UpdateAnalytics ("LevelStatus", "Complete", "Level_0" + (level + 1), 1);
 		PlayerPrefs.SetString ("GameStatus", "GameUp");
 		isGameStarted = false;
 		LevelStatusText.gameObject.SetActive (false);

@@ -255,9 +255,11 @@ public class GenericPopUp : MonoBehaviour
         {
             PlayerPrefs.SetFloat("PolicyAgreed", 1);
         }
-            // Every action reaches this call, even ones that already closed the dialog. Destroy
+            // Every action but "ok" reaches this call, even ones that already closed the dialog, so
+            // a dialog that a branch has just set up to stay (action now "ok") stays open. Destroy
             // takes effect at the end of the frame.
-            closePopUp();
+            if (!action.Equals("ok"))
+                closePopUp();
     }
 
     public void closePopUp()

@@ -59,11 +59,8 @@ public class Passenger : MonoBehaviour {
 				Passenger_Died ();
 			animator.SetBool ("Die", true);
 
-				// Only Runner sets the flag, so its death runs once; other passengers run it again
-				// on every later hit.
-				if(gameObject.name=="Runner"){
-					Life_Check = true;
-				}
+				// Death runs once, for every passenger.
+				Life_Check = true;
 			}
 		}
 	}
