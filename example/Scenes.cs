@@ -1,6 +1,5 @@
 // The example's scenes, built in code as Unity's scene files hold them: objects, scripts and
 // Inspector values. Art and UI elements that the scripts only show are blank placeholders.
-using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
