@@ -36,11 +36,6 @@ namespace UnityEngine
 		{
 			return new Vector3 (v.x * d, v.y * d, v.z * d);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public struct Quaternion

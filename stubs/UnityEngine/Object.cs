@@ -161,11 +161,6 @@ namespace UnityEngine
 			get { return children.Count; }
 		}
 
-		public Transform GetChild (int index)
-		{
-			return children [index];
-		}
-
 		/// <summary>The stand-in keeps no local layout, so positions stay as they are either way.</summary>
 		public void SetParent (Transform parent, bool worldPositionStays)
 		{
