@@ -26,7 +26,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 	}	
 	public void UpdateAllText(){
 		foreach (GunStoreController.GunStats g in GunStoreController.Instance.AllGunsStat) {
-			float time = GunStoreController.Instance.GetGunTime (g.GunName);
+			float time = Mathf.Round (GunStoreController.Instance.GetGunTime (g.GunName));
 			// Remaining time is treated as seconds. For example, 125 gives gmins 2 and gsecs 5,
 			// shown as "02:05".
 			float gmins = Mathf.Floor (time / 60);

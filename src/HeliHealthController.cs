@@ -20,7 +20,7 @@ public class HeliHealthController : MonoBehaviour {
 		// 900 is full health, so fillAmount goes from 1 down toward 0.
 		healthslider.fillAmount=Health/900;
 		// isGameOver keeps Death from running more than once.
-		if (Health< 0 && !isGameOver) {
+		if (Health<= 0 && !isGameOver) {
 			Health = 0;
 			Death();
 			isGameOver= true;

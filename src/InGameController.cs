@@ -39,13 +39,10 @@ public class InGameController : MonoBehaviour
 	}
 	void OnEnable(){
 		ref_Game = FindObjectOfType <GamePlayController>();
-		// OnEnable runs before Start, so ref_Game is set here for Start and OnDisable to use.
+		// OnEnable runs before Start, so ref_Game is set here for Start to use.
 		ref_GunSelectionScript.GunSelectionClicked += LoadAll;
 	}
 	void OnDisable(){
-		if (ref_Game.level < 5) {
-			return;
-		}
 		ref_GunSelectionScript.GunSelectionClicked -= LoadAll;	
 	}
 	void UpdateWeaponIndex(){
