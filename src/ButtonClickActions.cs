@@ -253,7 +253,7 @@ public class ButtonClickActions : MonoBehaviour
             popup.GetComponent<GenericPopUp>().setPopUp("Watch Video!", "Watch Video and get reward of 100 Cash","Watch Now", "RewardedVideo");
             // With worldPositionStays false, the popup keeps its own local layout under the
             // GameController object.
-            popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+            popup.transform.SetParent(GC.gameObject.transform, false);
         }
 
         else if (btn_type == "rateus")

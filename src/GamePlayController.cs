@@ -369,7 +369,7 @@ public class GamePlayController : MonoBehaviour {
 
 	public void showLoadingBar(string gameStatus){
 		if (gameStatus.Equals ("paused")) {
-			GameObject lb = Instantiate (LoadingObj) as GameObject;
+			GameObject lb = Instantiate (LoadingObj);
 			lb.name = "Loading...";
 			// action must be set before this branch runs, and pauseButtonsAction sets it first. If
 			// no action matches, the loading object is still created but no level name is given.
@@ -383,7 +383,7 @@ public class GamePlayController : MonoBehaviour {
 				lb.GetComponent<Loading> ().levelName ("Main");
 				PlayerPrefs.SetString ("GameStatus", "NONE");
 			}
-			lb.gameObject.transform.SetParent (CanvasObj.transform, false);
+			lb.transform.SetParent (CanvasObj.transform, false);
         } else if (gameStatus.Equals ("gameover") || gameStatus.Equals ("gameup")) {
 	        // The result screens go straight to the main scene without the loading object.
 	        action = gameStatus;
@@ -421,7 +421,7 @@ public class GamePlayController : MonoBehaviour {
 			}
 			isPause = true;
 			Musics.Stop ();
-			GameObject lb = Instantiate (pauseMenu) as GameObject;
+			GameObject lb = Instantiate (pauseMenu);
 			// A time scale of 0 also stalls WaitForSeconds and Time.deltaTime until it is
 			// restored.
 			Time.timeScale = 0;

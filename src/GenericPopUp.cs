@@ -95,17 +95,17 @@ public class GenericPopUp : MonoBehaviour
         // gold
         else if (action.Equals("nogold"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().OpenMenu("GameStore");
+            GameObject.FindObjectOfType<GameController>().OpenMenu("GameStore");
             closePopUp();
         }
         else if (action.Equals("addreward"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(100);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(100);
             closePopUp();
         }
         else if (action.Equals("nocash"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().OpenMenu("GameStore");
+            GameObject.FindObjectOfType<GameController>().OpenMenu("GameStore");
             closePopUp();
         }
 
@@ -116,7 +116,7 @@ public class GenericPopUp : MonoBehaviour
             // marked unlocked.
             if (PlayerPrefs.GetInt("total_gold") >= 200)
             {
-                GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateGold(-200);
+                GameObject.FindObjectOfType<GameController>().UpdateGold(-200);
                 PlayerPrefs.SetString("autumn", "unlocked");  
                 closePopUp();
             }               
@@ -124,7 +124,7 @@ public class GenericPopUp : MonoBehaviour
             {
                 // The replacement dialog is created before this one is destroyed, so one dialog
                 // stays on screen.
-                GameObject popup_nogold = (GameObject)Instantiate(GameObject.FindObjectOfType<GameController>().popup);
+                GameObject popup_nogold = Instantiate(GameObject.FindObjectOfType<GameController>().popup);
                 popup_nogold.GetComponent<GenericPopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?", "YES", "nogold");
                 // Passing false keeps the prefab's local layout under the new parent instead of
                 // preserving its world position.
@@ -143,7 +143,7 @@ public class GenericPopUp : MonoBehaviour
             }
             else
             {
-                GameObject popup_nogold = (GameObject)Instantiate(GameObject.FindObjectOfType<GameController>().popup);
+                GameObject popup_nogold = Instantiate(GameObject.FindObjectOfType<GameController>().popup);
                 popup_nogold.GetComponent<GenericPopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?", "YES", "nogold");
                 popup_nogold.transform.SetParent(GameObject.FindObjectOfType<GameController>().gameObject.transform, false);
                 closePopUp();
@@ -152,7 +152,7 @@ public class GenericPopUp : MonoBehaviour
         }
         else if (action.Equals("addcash200"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(200);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(200);
             // Each cash reward also resets "Login" to "NotDone"; the amount is the number in the
             // action name.
             PlayerPrefs.SetString("Login", "NotDone");
@@ -160,37 +160,37 @@ public class GenericPopUp : MonoBehaviour
         }
         else if (action.Equals("addcash400"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(400);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(400);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash600"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(600);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(600);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash800"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(800);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(800);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1000"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1000);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(1000);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1200"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1200);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(1200);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1400"))
         {
-            GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1400);
+            GameObject.FindObjectOfType<GameController>().UpdateCash(1400);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }

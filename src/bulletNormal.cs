@@ -19,7 +19,7 @@ public class bulletNormal : MonoBehaviour
         // Get the rigidbody if it isn't assigned.
         if (rig == null)
         {
-            rig = GetComponent<Rigidbody>() as Rigidbody;
+            rig = GetComponent<Rigidbody>();
         }
         // Customize the rigidbody component settings.
         rig.mass = 1;
@@ -28,7 +28,7 @@ public class bulletNormal : MonoBehaviour
         rig.angularDrag = 0;
         // With the defaults the bullet lives 2 seconds, so at 200 units per second it covers at
         // most about 400 units before removal.
-        Destroy((GameObject) gameObject, LifeTime);
+        Destroy(gameObject, LifeTime);
         rig.velocity = initialVelocity;
         transform.forward = initialVelocity.normalized;
 	}
