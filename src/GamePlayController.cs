@@ -92,7 +92,7 @@ public class GamePlayController : MonoBehaviour {
         IntegrationManager.Instance.SetCanvas(Canvas_Obj);
     }
 
-    public void UpdatePressText(int value){
+    public void UpdateProgressText(int value){
 		progressTxt.text = value + " Enemy left";
 	}
 

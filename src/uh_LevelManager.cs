@@ -119,7 +119,7 @@ public class uh_LevelManager : MonoBehaviour {
 			Invoke ("WaitForWeaponToLoad", 3f);
 		}
 		enemyLeft = totalEnemy;
-		ref_GamePlayController.UpdatePressText(enemyLeft);
+		ref_GamePlayController.UpdateProgressText(enemyLeft);
 		// Level 0 never alerts enemies at start.
 		if (currentLevel >=1) {
 			Invoke ("AlertEnemeies", 5f);
@@ -137,10 +137,10 @@ public class uh_LevelManager : MonoBehaviour {
 	public void EnemyDie(){
 		totalEnemyDie++;
 		enemyLeft--;
-		ref_GamePlayController.UpdatePressText(enemyLeft);
+		ref_GamePlayController.UpdateProgressText(enemyLeft);
 		// Completion is decided by total deaths across all steps, not by the step count.
 		if (totalEnemyDie >= totalEnemy) {
-			ref_GamePlayController.UpdatePressText(0);
+			ref_GamePlayController.UpdateProgressText(0);
 			ref_GamePlayController.LevelCompleted ();
 		} else {
 			TotalEnemyForCurrentStep--;
