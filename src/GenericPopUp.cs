@@ -116,7 +116,7 @@ public class GenericPopUp : MonoBehaviour
             // marked unlocked.
             if (PlayerPrefs.GetInt("total_gold") >= 200)
             {
-                GameObject.FindObjectOfType<GameController>().UpdateGold(-200);
+                GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateGold(-200);
                 PlayerPrefs.SetString("autumn", "unlocked");  
                 closePopUp();
             }               
@@ -124,7 +124,7 @@ public class GenericPopUp : MonoBehaviour
             {
                 // The replacement dialog is created before this one is destroyed, so one dialog
                 // stays on screen.
-                GameObject popup_nogold = Instantiate(GameObject.FindObjectOfType<GameController>().popup);
+                GameObject popup_nogold = (GameObject)Instantiate(GameObject.FindObjectOfType<GameController>().popup);
                 popup_nogold.GetComponent<GenericPopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?", "YES", "nogold");
                 // Passing false keeps the prefab's local layout under the new parent instead of
                 // preserving its world position.
@@ -143,7 +143,7 @@ public class GenericPopUp : MonoBehaviour
             }
             else
             {
-                GameObject popup_nogold = Instantiate(GameObject.FindObjectOfType<GameController>().popup);
+                GameObject popup_nogold = (GameObject)Instantiate(GameObject.FindObjectOfType<GameController>().popup);
                 popup_nogold.GetComponent<GenericPopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?", "YES", "nogold");
                 popup_nogold.transform.SetParent(GameObject.FindObjectOfType<GameController>().gameObject.transform, false);
                 closePopUp();
